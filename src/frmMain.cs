@@ -80,7 +80,6 @@ namespace Tuned.FileManager.NameCleaner {
             this.statusStrip.SuspendLayout();
             this.SuspendLayout();
             // txtFolder
-            this.txtFolder.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
             this.txtFolder.Location = new System.Drawing.Point(94, 12);
             this.txtFolder.Name = "txtFolder";
             this.txtFolder.Size = new System.Drawing.Size(205, 20);
@@ -323,10 +322,10 @@ namespace Tuned.FileManager.NameCleaner {
                 System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> converters = this.GetConverters(this.chkConverters);
                 System.Collections.Generic.List<string> types = this.GetTypes(this.chkTypes);
                 if (this.chkIncludeSubFolders.Checked) {
-                    CleaningService.CleanFolders(this.txtFolder.Text, converters, types, this.chkIncludeSubFolders.Checked);
+                    CleaningService.CleanFolders(this.txtFolder.Text, converters, types, this.chkIncludeSubFolders.Checked, this.chkCapitaliseFirstWord.Checked, this.chkLowercase.Checked, this.chkSeparateWords.Checked);
                 }
                 else {
-                    CleaningService.CleanFiles(this.txtFolder.Text, converters, types);
+                    CleaningService.CleanFiles(this.txtFolder.Text, converters, types, this.chkCapitaliseFirstWord.Checked, this.chkLowercase.Checked, this.chkSeparateWords.Checked);
                 }
                 this.lblStatus.Text = "Ready...";
             }
