@@ -305,11 +305,9 @@ namespace Tuned.FileManager.NameCleaner {
         }
         
         private void SelectFolder(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
-            using (System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog()) {
-                // Only OK changes the folder text. Cancelling keeps whatever was typed.
-                if ((dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)) {
-                    this.txtFolder.Text = dlg.SelectedPath;
-                }
+            // Only OK changes the folder text. Cancelling keeps whatever was typed.
+            if ((this.FolderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)) {
+                this.txtFolder.Text = this.FolderBrowserDialog.SelectedPath;
             }
         }
         
