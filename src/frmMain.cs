@@ -317,6 +317,8 @@ namespace Tuned.FileManager.NameCleaner {
             if (System.IO.Directory.Exists(this.txtFolder.Text)) {
                 // If a cleaning call throws, the status stays at Processing.
                 this.lblStatus.Text = "Processing...";
+                // The cleaning below holds the UI thread, so the status is painted now.
+                System.Windows.Forms.Application.DoEvents();
                 System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> converters = this.GetConverters(this.chkConverters);
                 System.Collections.Generic.List<string> types = this.GetTypes(this.chkTypes);
                 if (this.chkIncludeSubFolders.Checked) {

@@ -59,8 +59,12 @@ namespace Tuned.FileManager.NameCleaner.Tests {
             this.Write("my__holiday.notes.txt");
             this.Write("big_file.zip");
             this.Write("keep_me.pdf");
+            // What the status strip shows while Launch runs.
+            System.Collections.Generic.List<string> painted = new System.Collections.Generic.List<string>();
+            this.Find<System.Windows.Forms.StatusStrip>("statusStrip").Paint += (sender, e) => painted.Add(this.Status());
             // Text and Zip; '__' > '_', '_' > ' ', '.' > ' '.
             this.Launch(this.folder, new int[] { 4, 1 }, new int[] { 3, 4, 5 });
+            Xunit.Assert.Contains("Processing...", painted);
             Xunit.Assert.Equal(new string[] { "big file.zip", "keep_me.pdf", "my holiday notes.txt" }, this.Names(this.folder));
             Xunit.Assert.Equal("Ready...", this.Status());
         }
