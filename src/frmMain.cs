@@ -268,8 +268,7 @@ namespace Tuned.FileManager.NameCleaner {
 
         }
         
-        public frmMain() : 
-                base() {
+        public frmMain() {
             
             //This call is required by the form designer.
             this.InitializeComponent();
@@ -286,7 +285,7 @@ namespace Tuned.FileManager.NameCleaner {
         private void SelectAll(object sender, System.EventArgs e) {
             // Dispatches on the designer Name of the clicked link, so renaming a link makes its
             // click do nothing.
-            switch (((System.Windows.Forms.LinkLabel)(sender)).Name) {
+            switch (((System.Windows.Forms.LinkLabel)sender).Name) {
                 case "lnkAllTypes":
                     this.CheckAll(this.chkTypes);
                     break;
@@ -306,7 +305,7 @@ namespace Tuned.FileManager.NameCleaner {
         
         private void SelectFolder(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
             // Only OK changes the folder text. Cancelling keeps whatever was typed.
-            if ((this.FolderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)) {
+            if (this.FolderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
                 this.txtFolder.Text = this.FolderBrowserDialog.SelectedPath;
             }
         }
