@@ -369,7 +369,7 @@ namespace Tuned.FileManager.NameCleaner {
                 string[] toConvert = parser.ReadFields();
                 // The single quotes protect edge spaces from the parser's default whitespace
                 // trimming, and are stripped only after the split.
-                converterList.Add(new System.Collections.Generic.KeyValuePair<string, string>(toConvert[0].Trim("\'".ToCharArray()), toConvert[1].Trim("\'".ToCharArray())));
+                converterList.Add(new System.Collections.Generic.KeyValuePair<string, string>(toConvert[0].Trim('\''), toConvert[1].Trim('\'')));
             }
             return converterList;
         }
